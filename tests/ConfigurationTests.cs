@@ -1,0 +1,150 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Media;
+using MobileAccessConfiguration;
+using Xunit;
+
+namespace MobileAccessConfiguration.Tests
+{
+    public class ConfigurationTests
+    {
+        static string TempFile()
+        {
+            return Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml");
+        }
+
+        static Configuration Sample()
+        {
+            Configuration config = new Configuration();
+            config.RootArea.InsertGroup("Pumps");
+            AreaNode pumps = config.RootArea.Children[0];
+            pumps.AccessLevel = 2;
+            pumps.WriteAccessLevel = 3;
+            pumps.Alarm.GroupFilter = "1;5-9";
+            pumps.Screens.Add(new Screen { Name = "overview", Label = "Overview" });
+            pumps.ProcessValues.Add(new ProcessValue { TagName = "P1.Speed", ColorHexCode = "#80102030", Widget = "gauge_2" });
+            pumps.IndexEntries.Add(new IndexEntry { Index = 4, Label = "Four" });
+            config.GlobalSettings.AlarmUpdateRate = 500;
+            config.GlobalSettings.AlarmColumns.RemoveAt(1);
+            config.GlobalSettings.CustomWidgets.Add(new WidgetDefinition("my_1", "Mine"));
+            return config;
+        }
+
+        static void AssertSample(Configuration loaded)
+        {
+            AreaNode pumps = loaded.RootArea.Children.Single();
+            Assert.Equal("Main", loaded.RootArea.Name);
+            Assert.Equal("Pumps", pumps.Name);
+            Assert.Equal(2, pumps.AccessLevel);
+            Assert.Equal(3, pumps.WriteAccessLevel);
+            Assert.Equal("1;5-9", pumps.Alarm.GroupFilter);
+            Assert.Equal("Overview", pumps.Screens.Single().Label);
+            ProcessValue pv = pumps.ProcessValues.Single();
+            Assert.Equal("P1.Speed", pv.TagName);
+            Assert.Equal("#80102030", pv.ColorHexCode);
+            Assert.Equal("Semi-Circular Gauge", pv.WidgetDefinition.Label);
+            Assert.Equal("Four", pumps.IndexEntries.Single(e => e.Index == 4).Label);
+            Assert.Equal(500, loaded.GlobalSettings.AlarmUpdateRate);
+            Assert.Equal(new[] { "Activation Time", "Message" }, loaded.GlobalSettings.AlarmColumns.Select(c => c.Label));
+            Assert.Equal("Mine", loaded.GlobalSettings.CustomWidgets.Single().Label);
+        }
+
+        [Fact]
+        public void SaveAndLoadFile_KeepsTheTreeAndBumpsVersion()
+        {
+            string path = TempFile();
+            try
+            {
+                Configuration config = Sample();
+                Configuration.Save(path, config);
+                Configuration.Save(path, config);
+                Assert.Equal(2, config.GlobalSettings.Version);
+                Configuration loaded = Configuration.Load(path);
+                AssertSample(loaded);
+                Assert.Equal(2, loaded.GlobalSettings.Version);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void LoadMissingFile_GivesNewConfiguration()
+        {
+            Configuration config = Configuration.Load(TempFile());
+            Assert.Equal("Main", config.RootArea.Name);
+            Assert.Empty(config.RootArea.Children);
+            Assert.Equal(new[] { "Activation Time", "Tag Name", "Message" }, config.GlobalSettings.AlarmColumns.Select(c => c.Label));
+        }
+
+        [Fact]
+        public void LoadBytes_ReadsWhatSaveWrote()
+        {
+            string path = TempFile();
+            try
+            {
+                Configuration.Save(path, Sample());
+                AssertSample(Configuration.Load(File.ReadAllBytes(path)));
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void AreaTree_InsertGroupLabelsAndWidgetSizes()
+        {
+            AreaNode node = new AreaNode { Name = "Main" };
+            node.InsertGroup(null);
+            node.InsertGroup("");
+            node.InsertGroup("Pumps");
+            Assert.Equal("Pumps", node.Children.Single().RuntimeLabel);
+            node.Label = "Main hall";
+            Assert.Equal("Main hall", node.RuntimeLabel);
+
+            Assert.Equal(130, node.WidgetPixelSize);
+            node.WidgetSize = "small";
+            Assert.Equal(90, node.WidgetPixelSize);
+            node.WidgetSize = "LARGE";
+            Assert.Equal(180, node.WidgetPixelSize);
+        }
+
+        [Fact]
+        public void ProcessValue_ColorAndWidget()
+        {
+            ProcessValue pv = new ProcessValue();
+            Assert.Equal("#FF000000", pv.ColorHexCode);
+            pv.ColorHexCode = "#12AB34";
+            Assert.Equal(Color.FromRgb(0x12, 0xAB, 0x34), pv.Color);
+            Assert.Equal("#FF12AB34", pv.ColorHexCode);
+
+            pv.Widget = "no_such_widget";
+            Assert.Equal("none", pv.WidgetDefinition.Key);
+            pv.WidgetDefinition = GlobalSettings.StandardWidgets[4];
+            Assert.Equal("switch_1", pv.Widget);
+        }
+
+        [Fact]
+        public void GlobalSettings_AlarmColumnsColoursAndWidgets()
+        {
+            GlobalSettings settings = new GlobalSettings();
+            settings.AlarmColumns.Add(new AlarmColumn("GROUP", "Group"));
+            Assert.Equal(17, settings.AlarmColumns.Count + settings.AlarmAvailableColumns.Count);
+            Assert.DoesNotContain(settings.AlarmAvailableColumns, c => c.Name == "group" || c.Name == "tagName");
+            Assert.Equal("Ack Required", settings.AlarmAvailableColumns[0].Label);
+
+            Assert.Equal("#FF0000", settings.ActiveColorHexCode);
+            Assert.Equal("#008044", settings.AckedColorHexCode);
+            Assert.Equal("#0000FF", settings.NormColorHexCode);
+            Assert.Equal("#102030", UtilFunctions.ToHTMLHex((Color)ColorConverter.ConvertFromString("#80102030")));
+
+            Assert.Equal("none", GlobalSettings.StandardWidgets[0].Key);
+            Assert.Equal(6, GlobalSettings.StandardWidgets.Count);
+            settings.CustomWidgets.Add(new WidgetDefinition("my_1", "Mine"));
+            Assert.Equal(6, GlobalSettings.StandardWidgets.Count);
+        }
+    }
+}
