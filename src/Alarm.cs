@@ -19,8 +19,8 @@ namespace MobileAccessConfiguration
         private Boolean _onlyProcessValues = false;
 
         /// <summary>
-        /// Parsed form of the group filter, built on the first CheckGroup call; each entry holds a
-        /// low and high bound.
+        /// Parsed form of the group filter, built on the first CheckGroup call after GroupFilter is
+        /// set; each entry holds a low and high bound.
         /// </summary>
         private List<List<uint>> _groupFilterArray = null;
 
@@ -77,6 +77,7 @@ namespace MobileAccessConfiguration
             set
             {
                 _groupFilter = value;
+                _groupFilterArray = null;
                 if (PropertyChanged != null)
                     PropertyChanged(this, new PropertyChangedEventArgs("GroupFilter"));
             }
@@ -105,8 +106,6 @@ namespace MobileAccessConfiguration
             if (_groupFilter == null)
                 return true;
 
-            // The parse happens once and is kept; later changes to GroupFilter do not reach this
-            // cache.
             if(_groupFilterArray == null)
             {
                 _groupFilterArray = new List<List<uint>>();
@@ -114,11 +113,9 @@ namespace MobileAccessConfiguration
                 foreach (string item in _groupFilter.Split(';'))
                 {
                     List<uint> element = new List<uint>();
-                    foreach (string value in item.Split('-'))
+                    foreach (string piece in item.Split('-'))
                     {
-                        // Trim returns a new string and the result is not kept, so the value
-                        // passed to Convert.ToUInt32 is untrimmed.
-                        value.Trim();
+                        string value = piece.Trim();
                         // Empty pieces from ";;" or a bare "-" are skipped instead of failing the
                         // conversion.
                         if (value.Length > 0)
