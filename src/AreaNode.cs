@@ -277,7 +277,8 @@ namespace MobileAccessConfiguration
             set
             {
                 _indexEntries = value;
-                SetChanged("IndexMap");
+                _indexEntries.CollectionChanged += _indexEntries_CollectionChanged;
+                SetChanged("IndexEntries");
             }
         }
 

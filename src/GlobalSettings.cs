@@ -265,9 +265,11 @@ namespace MobileAccessConfiguration
             set
             {
                 _customWidgets = value;
-                // The setter assumes a non-null collection. Items already in a new collection get
-                // no PropertyChanged hook; only items added later do.
+                // The setter assumes a non-null collection. Items already in it are hooked here,
+                // because the CollectionChanged handler only sees items added later.
                 _customWidgets.CollectionChanged += new NotifyCollectionChangedEventHandler(_customWidgets_CollectionChanged);
+                foreach (WidgetDefinition w in _customWidgets)
+                    w.PropertyChanged += new PropertyChangedEventHandler(_customWidgets_PropertyChanged);
                 SetChanged("CustomWidgets");
             }
         }

@@ -110,9 +110,7 @@ namespace MobileAccessConfiguration
             {
                 string oldValue = _label;
                 _label = value;
-                // The new label is not passed in here; _max is. With a non-null old label, an
-                // event is raised unless the label equals that number.
-                SetChanged(_max, oldValue, "Label");
+                SetChanged(_label, oldValue, "Label");
             }
         }
 

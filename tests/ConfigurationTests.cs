@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Windows.Media;
@@ -87,6 +89,40 @@ namespace MobileAccessConfiguration.Tests
             {
                 Configuration.Save(path, Sample());
                 AssertSample(Configuration.Load(File.ReadAllBytes(path)));
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        static List<string> Raised(Configuration config, Action edit)
+        {
+            List<string> raised = new List<string>();
+            PropertyChangedEventHandler handler = (sender, e) => raised.Add(e.PropertyName);
+            config.PropertyChanged += handler;
+            edit();
+            config.PropertyChanged -= handler;
+            return raised;
+        }
+
+        [Fact]
+        public void Edits_AreReportedFromNewAndLoadedConfiguration()
+        {
+            string path = TempFile();
+            try
+            {
+                Configuration config = Sample();
+                Configuration.Save(path, config);
+                foreach (Configuration c in new[] { config, Configuration.Load(path) })
+                {
+                    AreaNode pumps = c.RootArea.Children[0];
+                    Assert.Equal(new[] { "Areas" }, Raised(c, () => pumps.ProcessValues[0].Label = "Speed"));
+                    Assert.Empty(Raised(c, () => pumps.ProcessValues[0].Label = "Speed"));
+                    Assert.Empty(Raised(c, () => pumps.Screens[0].Label = "Overview"));
+                    Assert.Equal(new[] { "Areas" }, Raised(c, () => pumps.IndexEntries.Add(new IndexEntry())));
+                    Assert.Equal(new[] { "GlobalSettings" }, Raised(c, () => c.GlobalSettings.CustomWidgets[0].Label = "X"));
+                }
             }
             finally
             {
