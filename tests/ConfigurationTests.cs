@@ -16,6 +16,23 @@ namespace MobileAccessConfiguration.Tests
             return Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml");
         }
 
+        /// <summary>
+        /// Saves config to a temporary file and gives what read makes of that file.
+        /// </summary>
+        static Configuration SaveThen(Configuration config, Func<string, Configuration> read)
+        {
+            string path = TempFile();
+            try
+            {
+                Configuration.Save(path, config);
+                return read(path);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
         static Configuration Sample()
         {
             Configuration config = new Configuration();
@@ -55,21 +72,15 @@ namespace MobileAccessConfiguration.Tests
         [Fact]
         public void SaveAndLoadFile_KeepsTheTreeAndBumpsVersion()
         {
-            string path = TempFile();
-            try
+            Configuration config = Sample();
+            Configuration loaded = SaveThen(config, path =>
             {
-                Configuration config = Sample();
                 Configuration.Save(path, config);
-                Configuration.Save(path, config);
-                Assert.Equal(2, config.GlobalSettings.Version);
-                Configuration loaded = Configuration.Load(path);
-                AssertSample(loaded);
-                Assert.Equal(2, loaded.GlobalSettings.Version);
-            }
-            finally
-            {
-                File.Delete(path);
-            }
+                return Configuration.Load(path);
+            });
+            Assert.Equal(2, config.GlobalSettings.Version);
+            AssertSample(loaded);
+            Assert.Equal(2, loaded.GlobalSettings.Version);
         }
 
         [Fact]
@@ -84,16 +95,7 @@ namespace MobileAccessConfiguration.Tests
         [Fact]
         public void LoadBytes_ReadsWhatSaveWrote()
         {
-            string path = TempFile();
-            try
-            {
-                Configuration.Save(path, Sample());
-                AssertSample(Configuration.Load(File.ReadAllBytes(path)));
-            }
-            finally
-            {
-                File.Delete(path);
-            }
+            AssertSample(SaveThen(Sample(), path => Configuration.Load(File.ReadAllBytes(path))));
         }
 
         static List<string> Raised(Configuration config, Action edit)
@@ -109,24 +111,15 @@ namespace MobileAccessConfiguration.Tests
         [Fact]
         public void Edits_AreReportedFromNewAndLoadedConfiguration()
         {
-            string path = TempFile();
-            try
+            Configuration config = Sample();
+            foreach (Configuration c in new[] { config, SaveThen(config, Configuration.Load) })
             {
-                Configuration config = Sample();
-                Configuration.Save(path, config);
-                foreach (Configuration c in new[] { config, Configuration.Load(path) })
-                {
-                    AreaNode pumps = c.RootArea.Children[0];
-                    Assert.Equal(new[] { "Areas" }, Raised(c, () => pumps.ProcessValues[0].Label = "Speed"));
-                    Assert.Empty(Raised(c, () => pumps.ProcessValues[0].Label = "Speed"));
-                    Assert.Empty(Raised(c, () => pumps.Screens[0].Label = "Overview"));
-                    Assert.Equal(new[] { "Areas" }, Raised(c, () => pumps.IndexEntries.Add(new IndexEntry())));
-                    Assert.Equal(new[] { "GlobalSettings" }, Raised(c, () => c.GlobalSettings.CustomWidgets[0].Label = "X"));
-                }
-            }
-            finally
-            {
-                File.Delete(path);
+                AreaNode pumps = c.RootArea.Children[0];
+                Assert.Equal(new[] { "Areas" }, Raised(c, () => pumps.ProcessValues[0].Label = "Speed"));
+                Assert.Empty(Raised(c, () => pumps.ProcessValues[0].Label = "Speed"));
+                Assert.Empty(Raised(c, () => pumps.Screens[0].Label = "Overview"));
+                Assert.Equal(new[] { "Areas" }, Raised(c, () => pumps.IndexEntries.Add(new IndexEntry())));
+                Assert.Equal(new[] { "GlobalSettings" }, Raised(c, () => c.GlobalSettings.CustomWidgets[0].Label = "X"));
             }
         }
 
