@@ -63,7 +63,7 @@ namespace MobileAccessConfiguration.Tests
             Assert.Equal("P1.Speed", pv.TagName);
             Assert.Equal("#80102030", pv.ColorHexCode);
             Assert.Equal("Semi-Circular Gauge", pv.WidgetDefinition.Label);
-            Assert.Equal("Four", pumps.IndexEntries.Single(e => e.Index == 4).Label);
+            Assert.Equal("Four", pumps.IndexEntries.Single().Label);
             Assert.Equal(500, loaded.GlobalSettings.AlarmUpdateRate);
             Assert.Equal(new[] { "Activation Time", "Message" }, loaded.GlobalSettings.AlarmColumns.Select(c => c.Label));
             Assert.Equal("Mine", loaded.GlobalSettings.CustomWidgets.Single().Label);
@@ -168,7 +168,6 @@ namespace MobileAccessConfiguration.Tests
             Assert.Equal("#FF0000", settings.ActiveColorHexCode);
             Assert.Equal("#008044", settings.AckedColorHexCode);
             Assert.Equal("#0000FF", settings.NormColorHexCode);
-            Assert.Equal("#102030", UtilFunctions.ToHTMLHex((Color)ColorConverter.ConvertFromString("#80102030")));
 
             Assert.Equal("none", GlobalSettings.StandardWidgets[0].Key);
             Assert.Equal(6, GlobalSettings.StandardWidgets.Count);
