@@ -255,6 +255,12 @@ namespace MobileAccessConfiguration
 					    npc.PropertyChanged += _children_PropertyChanged;
                 }
             }
+            // A removed or moved child no longer reports through this node.
+            if (e.OldItems != null)
+            {
+                foreach (AreaNode c in e.OldItems)
+                    c.PropertyChanged -= _children_PropertyChanged;
+            }
             SetChanged("Children");
         }
         void _children_PropertyChanged(object sender, PropertyChangedEventArgs e)

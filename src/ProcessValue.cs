@@ -171,15 +171,11 @@ namespace MobileAccessConfiguration
         public event PropertyChangedEventHandler PropertyChanged;
 
         /// <summary>
-        /// Same rule as in Screen: going from null to a value is silent, and null to null raises an
-        /// event.
+        /// Going from null to a value raises an event, and so does null to null, which the
+        /// WidgetDefinition setter uses to raise every time.
         /// </summary>
         private void SetChanged(object newValue, object oldValue, string prop)
         {
-            if (oldValue == null && newValue != null)
-            {
-                return;
-            }
             if (oldValue == null || !oldValue.Equals(newValue))
             {
                 if (PropertyChanged != null)

@@ -40,12 +40,12 @@ namespace MobileAccessConfiguration
         public event PropertyChangedEventHandler PropertyChanged;
 
         /// <summary>
-        /// Going from null to a value gives no event. Going from null to null, or from a value to a
+        /// Going from null to null gives no event. Going from null to a value, or from a value to a
         /// different value, does give one.
         /// </summary>
         private void SetChanged(object newValue, object oldValue, string prop)
         {
-            if (oldValue == null && newValue != null)
+            if (oldValue == null && newValue == null)
             {
                 return;
             }
