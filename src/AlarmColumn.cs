@@ -73,11 +73,11 @@ namespace MobileAccessConfiguration
         }
 
         /// <summary>
-        /// The hash comes from the object's identity, while Equals compares names.
+        /// The hash comes from the name, compared as in Equals.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return System.StringComparer.CurrentCultureIgnoreCase.GetHashCode(Name ?? "");
         }
             
         public event PropertyChangedEventHandler PropertyChanged;
