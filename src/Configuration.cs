@@ -149,8 +149,7 @@ namespace MobileAccessConfiguration
                 // The reader uses default-constructed quotas.
                 xdr = XmlDictionaryReader.CreateTextReader(fs, new XmlDictionaryReaderQuotas());
                 DataContractSerializer sl = new DataContractSerializer(typeof(Configuration));
-                Configuration c = (Configuration)sl.ReadObject(xdr);
-                return c;
+                return (Configuration)sl.ReadObject(xdr);
             }
             catch (Exception ex)
             {
@@ -175,8 +174,7 @@ namespace MobileAccessConfiguration
             {
                 xdr = XmlDictionaryReader.CreateTextReader(config, new XmlDictionaryReaderQuotas());
                 DataContractSerializer sl = new DataContractSerializer(typeof(Configuration));
-                Configuration c = (Configuration)sl.ReadObject(xdr);
-                return c;
+                return (Configuration)sl.ReadObject(xdr);
             }
             catch (Exception ex)
             {

@@ -10,8 +10,7 @@ namespace MobileAccessConfiguration
         /// </summary>
         public static String ToHTMLHex(Color color)
         {
-            String hex = color.ToString();
-            return "#" + hex.Substring(3);
+            return "#" + color.ToString().Substring(3);
         }
     }
 }
