@@ -124,8 +124,8 @@ namespace MobileAccessConfiguration
             {
                 fs = new System.IO.FileStream(path, System.IO.FileMode.Create);
                 xdw = XmlDictionaryWriter.CreateTextWriter(fs);
-                DataContractSerializer sl = new DataContractSerializer(typeof(Configuration));
-                sl.WriteObject(xdw, config);
+                DataContractSerializer serializer = new DataContractSerializer(typeof(Configuration));
+                serializer.WriteObject(xdw, config);
             }
             finally
             {
@@ -148,8 +148,8 @@ namespace MobileAccessConfiguration
                 fs = new System.IO.FileStream(path, System.IO.FileMode.Open);
                 // The reader uses default-constructed quotas.
                 xdr = XmlDictionaryReader.CreateTextReader(fs, new XmlDictionaryReaderQuotas());
-                DataContractSerializer sl = new DataContractSerializer(typeof(Configuration));
-                return (Configuration)sl.ReadObject(xdr);
+                DataContractSerializer serializer = new DataContractSerializer(typeof(Configuration));
+                return (Configuration)serializer.ReadObject(xdr);
             }
             catch (Exception ex)
             {
@@ -173,8 +173,8 @@ namespace MobileAccessConfiguration
             try
             {
                 xdr = XmlDictionaryReader.CreateTextReader(config, new XmlDictionaryReaderQuotas());
-                DataContractSerializer sl = new DataContractSerializer(typeof(Configuration));
-                return (Configuration)sl.ReadObject(xdr);
+                DataContractSerializer serializer = new DataContractSerializer(typeof(Configuration));
+                return (Configuration)serializer.ReadObject(xdr);
             }
             catch (Exception ex)
             {
